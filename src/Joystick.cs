@@ -73,8 +73,10 @@ public class Joystick : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             if (dragMag > moveMinDist)
             {
                 // This is the slope of the clamped drag vector. When dx is 0, float division gives
-                // ±Infinity, and the comparisons below still hold.
+                // ±Infinity; both modes put dx = 0 on the right-hand side, where that reads as up or
+                // down.
                 float k = (dragPos.y - clickPos.y) / (dragPos.x - clickPos.x);
+                moveSlopeEvent.Invoke(k);
 
                 switch (directionType)
                 { 
@@ -132,7 +134,7 @@ public class Joystick : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     // That gives up or down, a diagonal, or left or right.
                     case EJoystickDirectionType.Direction8:
 
-                        if (dragPos.x > clickPos.x && dragPos.y > clickPos.y)
+                        if (dragPos.x >= clickPos.x && dragPos.y > clickPos.y)
                         {
                             if (k >= 2)
                             {
@@ -147,7 +149,7 @@ public class Joystick : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                                 SendDirectionEvent(EJoystickDirection.Right);
                             }
                         }
-                        else if (dragPos.x <= clickPos.x && dragPos.y > clickPos.y)
+                        else if (dragPos.x < clickPos.x && dragPos.y > clickPos.y)
                         {
                             if (k <= -2)
                             {
@@ -162,7 +164,7 @@ public class Joystick : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                                 SendDirectionEvent(EJoystickDirection.Left);
                             }
                         }
-                        else if (dragPos.x > clickPos.x && dragPos.y <= clickPos.y)
+                        else if (dragPos.x >= clickPos.x && dragPos.y <= clickPos.y)
                         {
                             if (k <= -2)
                             {
@@ -177,7 +179,7 @@ public class Joystick : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                                 SendDirectionEvent(EJoystickDirection.Right);
                             }
                         }
-                        else if (dragPos.x <= clickPos.x && dragPos.y <= clickPos.y)
+                        else if (dragPos.x < clickPos.x && dragPos.y <= clickPos.y)
                         {
                             if (k >= 2)
                             {
@@ -318,7 +320,7 @@ public class Joystick : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 }
 
 /// <summary>
-/// Not raised anywhere in Joystick.
+/// Raised every frame with the slope k of a drag past moveMinDist.
 /// </summary>
 public class JoystickMoveSlopeEvent : UnityEvent<float>
 {
@@ -329,4 +331,32 @@ public class JoystickMoveSlopeEvent : UnityEvent<float>
 public class JoystickMoveDirectionEvent : UnityEvent<int>
 {
 
+}
+
+//摇杆方向模式
+public enum EJoystickDirectionType
+{
+    Direction4,
+    Direction8
+}
+
+//摇杆操作模式 Direct:按下处即为原点 Fixed:摇杆停在原处 指针在内时按下才开始拖动
+public enum EJoystickMoveType
+{
+    Direct,
+    Fixed
+}
+
+//摇杆方向 顺序与箭头一致
+public enum EJoystickDirection
+{
+    None,
+    Up,
+    Down,
+    Left,
+    Right,
+    UpLeft,
+    UpRight,
+    DownLeft,
+    DownRight
 }
