@@ -61,11 +61,14 @@ public class LuaTests : SceneTest
     }
 
     [Fact]
-    public void PrintLuaDebugRegistry_prints_to_the_log()
+    public void PrintLuaDebugRegistry_lists_the_functions_that_CSharp_holds()
     {
-        LuaHelper.DoString("local registry = debug.getregistry()\nlocal f = function() end\nregistry[9000] = f\nregistry[f] = 9000");
         LuaHelper.PrintLuaDebugRegistry();
-        Assert.Contains("Log: [string \"chunk\"]:2", log);
+        Assert.Empty(log);
+        LuaHelper.DoString("function FireEvent(name)\n print(name)\nend");
+        LuaHelper.FireEvent("x");
+        LuaHelper.PrintLuaDebugRegistry();
+        Assert.Equal(new[] { "Log: x", "Log: [string \"chunk\"]:1" }, log);
     }
 
     [Fact]

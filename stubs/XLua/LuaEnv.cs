@@ -81,7 +81,7 @@ namespace XLua
             }
             if (typeof(T) == typeof(LuaFunction))
             {
-                return (T)(object)new LuaFunction((NLua.LuaFunction)value);
+                return (T)(object)new LuaFunction(lua, (NLua.LuaFunction)value);
             }
             return value is T t ? t : (T)Convert.ChangeType(value, typeof(T));
         }
@@ -89,11 +89,20 @@ namespace XLua
 
     public class LuaFunction : IDisposable
     {
+        readonly NLua.Lua lua;
         readonly NLua.LuaFunction function;
 
-        internal LuaFunction(NLua.LuaFunction function)
+        // 交给C#的函数在注册表里两头都记下 registry[ref] = f 和 registry[f] = ref
+        internal LuaFunction(NLua.Lua lua, NLua.LuaFunction value)
         {
-            this.function = function;
+            this.lua = lua;
+            lua.Push(value);
+            value.Dispose();
+            int reference = lua.State.Ref(KeraLua.LuaRegistry.Index);
+            function = new NLua.LuaFunction(reference, lua);
+            lua.Push(function);
+            lua.State.PushInteger(reference);
+            lua.State.RawSet(KeraLua.LuaRegistry.Index);
         }
 
         public object[] Call(params object[] args)
@@ -101,8 +110,12 @@ namespace XLua
             return function.Call(args);
         }
 
+        // 两头的记录一起去掉
         public void Dispose()
         {
+            lua.Push(function);
+            lua.State.PushNil();
+            lua.State.RawSet(KeraLua.LuaRegistry.Index);
             function.Dispose();
         }
     }
