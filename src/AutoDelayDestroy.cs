@@ -12,12 +12,17 @@ public class AutoDelayDestroy : MonoBehaviour
         if (waitTime == 0)
         {
             Destroy(gameObject);
+            return;
         }
 
         // The delay runs on CoroutineMgr rather than on this object.
         CoroutineMgr.Ins.RunCoroutine(waitTime, delegate
         {
-            Destroy(gameObject);
+            // 物体已被别处销毁时不再处理
+            if (this != null)
+            {
+                Destroy(gameObject);
+            }
         });
     }
 }

@@ -97,13 +97,13 @@ public class CoroutineMgr : MonoBehaviour
         // ReadPixels must run after rendering is done, hence waiting for the end of the frame.
         yield return new WaitForEndOfFrame();
 
-        // The width and height are truncated to int; the texture is never destroyed after
-        // encoding.
+        // The width and height are truncated to int; the texture is destroyed once encoded.
         Texture2D screenShot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
         screenShot.ReadPixels(rect, 0, 0);
         screenShot.Apply();
 
         byte[] screenShotBytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         File.WriteAllBytes(filePath, screenShotBytes);
     }
 }

@@ -59,9 +59,9 @@ public class GameObjectHelper
             for (int i = 0; i < trans.childCount; ++i)
             {
                 Transform childTrans = trans.GetChild(i);
-                // GetComponent(string) matches by type name. A subclass of the named type is still
-                // found, since the built-in layout groups derive from LayoutGroup.
-                if (childTrans.GetComponent(componentName) != null)
+                // Matches the component's class or any base class by name, since GetComponent(string)
+                // takes only the exact class and the built-in layout groups derive from LayoutGroup.
+                if (HasComponentByName(childTrans, componentName))
                 {
                     transList.Add(childTrans);
                 }
@@ -72,6 +72,23 @@ public class GameObjectHelper
         }
 
         return transList;
+    }
+
+    //是否有类名或基类名为componentName的组件
+    private static bool HasComponentByName(Transform trans, string componentName)
+    {
+        foreach (Component component in trans.gameObject.GetComponents<Component>())
+        {
+            for (System.Type type = component.GetType(); type != null; type = type.BaseType)
+            {
+                if (type.Name == componentName)
+                {
+                    return true;
+                }
+            }
+        }
+
+        return false;
     }
 
     #endregion

@@ -163,18 +163,10 @@ namespace UnityEngine
             return components.Where(c => !c.destroyed).OfType<T>().ToArray();
         }
 
-        // 按类型名查找组件 基类名也算
+        // 按类名查找组件 与引擎一样只认组件自身的类名 基类名不算
         public Component GetComponent(string type)
         {
-            return components.FirstOrDefault(c => !c.destroyed && TypeNames(c.GetType()).Contains(type));
-        }
-
-        static IEnumerable<string> TypeNames(Type type)
-        {
-            for (; type != null; type = type.BaseType)
-            {
-                yield return type.Name;
-            }
+            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         }
 
         public void SetActive(bool value)
