@@ -163,12 +163,6 @@ namespace UnityEngine
             return components.Where(c => !c.destroyed).OfType<T>().ToArray();
         }
 
-        // 按类名查找组件 与引擎一样只认组件自身的类名 基类名不算
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-        }
-
         public void SetActive(bool value)
         {
             bool wasActive = activeInHierarchy;
@@ -198,11 +192,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(string type)
-        {
-            return gameObject.GetComponent(type);
         }
     }
 
