@@ -46,7 +46,7 @@ public class ResourceMgr
             parentObj = UIMainRoot.Ins.uiRoot;
         }
         // With no parent given, the prefab is placed under the UI root.
-        return (GameObject)MonoBehaviour.Instantiate(prefab, parentObj.transform);
+        return MonoBehaviour.Instantiate(prefab, parentObj.transform);
     }
 
     //加载表格文件
