@@ -114,7 +114,6 @@ public class LuaHelper
             "for k, v in pairs(registry) do " +
             "    if type(k) == 'number' and type(v) == 'function' and registry[v] == k then " +
             "        local info = debug.getinfo(v) " +
-            "        local info = debug.getinfo(v) " +
             "        print(string.format('%s:%d', info.short_src, info.linedefined)) " +
             "    end " +
             "end ");
