@@ -17,7 +17,7 @@ public class GlobalDefine
     /// </summary>
     public static readonly float SCREEN_ASPECT_RATIO = (float)SCREEN_WIDTH / SCREEN_HEIGHT;
     //游戏统一时区，东八区
-    public static readonly int LOCAL_TIME_ZONE = 8;
+    public const int LOCAL_TIME_ZONE = 8;
 
     /// <summary>
     /// 加载config.ini

@@ -17,7 +17,7 @@ public class TimeHelper
         return DateTime.Now.Ticks;
     }
     //获得当前时间戳
-    public static double GetNowTimeStamp(int digits = 0, int timeZone = 8)
+    public static double GetNowTimeStamp(int digits = 0, int timeZone = GlobalDefine.LOCAL_TIME_ZONE)
     {
         // DateTime.Now is local time, and the default offset of 8 takes 8 hours off it; this
         // equals Unix time only when the device's zone is UTC+8.
